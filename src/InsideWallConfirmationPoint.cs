@@ -1,0 +1,89 @@
+using Assets.Scripts.System.Constants;
+using UnityEngine;
+
+public class InsideWallConfirmationPoint : MonoBehaviour
+{
+    #region Fields
+
+    /// <summary>
+    /// The layers are compared by these hard-coded numbers.
+    /// </summary>
+    private const int InnerWallLayer = 15;
+    private const int OuterWallLayer = 16;
+
+    [SerializeField]
+    private LayerMask innerWallLayerMask;
+
+    private bool isInside;
+    private bool isPenetrating;
+
+    #endregion Fields
+
+    #region Methods
+
+    /// <summary>
+    /// Leaving any one wall collider clears the flag, even while another of the same layer still
+    /// overlaps.
+    /// </summary>
+    private void OnTriggerExit(Collider e)
+    {
+        if (isInside && e.gameObject.layer == InnerWallLayer)
+        {
+            if (GlobalDebugSwitches.DebugInfoEnabled)
+            {
+                Debug.Log($"{gameObject.name} Is NO LONGER inside the wall");
+            }
+
+            isInside = false;
+        }
+
+        if (isPenetrating && e.gameObject.layer == OuterWallLayer)
+        {
+            if (GlobalDebugSwitches.DebugInfoEnabled)
+            {
+                Debug.Log($"{gameObject.name} Is NO LONGER PENETRATING the wall");
+            }
+
+            isPenetrating = false;
+        }
+    }
+
+    /// <summary>
+    /// Stay, rather than Enter, runs on every physics step while overlapping, so a flag cleared by
+    /// another collider's exit is set again on the next step.
+    /// </summary>
+    private void OnTriggerStay(Collider e)
+    {
+        if (!isInside && e.gameObject.layer == InnerWallLayer)
+        {
+            if (GlobalDebugSwitches.DebugInfoEnabled)
+            {
+                Debug.Log($"{gameObject.name} is now INSIDE the wall");
+            }
+
+            isInside = true;
+        }
+
+        if (!isPenetrating && e.gameObject.layer == OuterWallLayer)
+        {
+            if (GlobalDebugSwitches.DebugInfoEnabled)
+            {
+                Debug.Log($"{gameObject.name} Is PENETRATING the wall");
+            }
+
+            isPenetrating = true;
+        }
+    }
+
+    public bool IsInside()
+    {
+        return isInside;
+    }
+
+    public bool IsPenetrating()
+    {
+        return isPenetrating;
+    }
+
+    #endregion Methods
+}

@@ -1,0 +1,9 @@
+using System.Constants;
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic of its own.
+/// </summary>
+public class PlayerFloatingSprite : MonoBehaviour
+{
+}
