@@ -1,6 +1,7 @@
 using Assets.Scripts.System.Constants;
 using DarkTonic.MasterAudio;
 using UnityEngine;
+using Constants = System.Constants;
 
 /// <summary>
 /// Trigger listener that refills the player's life on powerups and tracks entering and leaving

@@ -4,9 +4,9 @@ using System.Constants;
 using System.Constants.Enums;
 using System.Linq;
 using System.Managers;
+using System.Events;
 using System.Managers.TaskManager;
 using Assets.Scripts.System.Constants;
-using Assets.Scripts.System.Managers.TaskManager;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -375,7 +375,7 @@ public class Player : MonoBehaviour
             MasterAudio.PlaySoundAndForget("fx_player_tileplaced");
             TaskManager.WaitFor(0.2f).Then(() => MasterAudio.PlaySoundAndForget("fx_player_ascension"));
 
-            gameOverType = forced ? FlowManager.GameOverType.Forced : FlowManager.GameOverType.Normal;
+            gameOverType = forced ? FlowManager.GameOverType.Indecise : FlowManager.GameOverType.Normal;
         }
 
         // Waits for the halo to finish, with a 2 second limit, before ending the game with the

@@ -1,9 +1,7 @@
 using System.Constants;
 using System.Managers.TaskManager;
 using Assets.Scripts.System.Constants;
-using Assets.Scripts.System.Managers.TaskManager;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class PlayerIddleSprite : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Constants;
 using System.Constants.Enums;
 using System.Events;
-using System.Exceptions;
 using System.Managers;
 using Assets.Scripts.System.Constants;
 using DarkTonic.MasterAudio;

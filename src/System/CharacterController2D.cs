@@ -1,5 +1,6 @@
 using System.Constants.Enums;
 using System.Managers;
+using System.Events;
 using UnityEngine;
 
 namespace System

@@ -1,4 +1,3 @@
-using System.Constants.Data;
 using UnityEngine;
 
 namespace System.Constants

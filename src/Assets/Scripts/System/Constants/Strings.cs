@@ -1,5 +1,5 @@
 using Assets.Scripts.System.Constants;
-using Assets.Scripts.System.SSUtils;
+using SSStringUtils = Assets.Scripts.System.SSUtils.SSStringUtils;
 
 namespace Assets.Scripts.System.Constants
 {

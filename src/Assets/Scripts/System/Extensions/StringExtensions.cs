@@ -1,4 +1,4 @@
-using Assets.Scripts.System.SSUtils;
+using SSStringUtils = Assets.Scripts.System.SSUtils.SSStringUtils;
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,0 +1,8 @@
+namespace System.Constants.Enums
+{
+    public enum AddOrRemove
+    {
+        Add,
+        Remove
+    }
+}

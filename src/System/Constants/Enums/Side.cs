@@ -1,0 +1,11 @@
+namespace System.Constants.Enums
+{
+    public enum Side
+    {
+        None,
+        Top,
+        Right,
+        Bottom,
+        Left
+    }
+}

@@ -1,0 +1,7 @@
+namespace System.Managers
+{
+    public enum DebugLevel
+    {
+        None
+    }
+}
