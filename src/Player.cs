@@ -512,7 +512,7 @@ public class Player : MonoBehaviour
         {
             if (GlobalDebugSwitches.DebugInfoEnabled) UnityEngine.Debug.Log("DEAD BY SPIKES");
             MasterAudio.PlaySoundAndForget("fx_player_deathanimation");
-            MasterAudio.StopAllOfSound("BG_MainTheme");
+            MasterAudio.StopAllOfSound("BG_BelteRia");
         }
 
         canMove = false;
@@ -694,6 +694,6 @@ public class Player : MonoBehaviour
         n += a * Time.deltaTime * dir;
         // If the step overshoots and the sign flips, snap to the target so the value does not
         // oscillate.
-        return Math.Abs(dir - Mathf.Sign(target - n)) < Misc.Delta ? target : n;
+        return Math.Abs(dir - Mathf.Sign(target - n)) > Misc.Delta ? target : n;
     }
 }

@@ -27,6 +27,14 @@ namespace DarkTonic.MasterAudio
             Console.WriteLine("[MasterAudio] stop " + sType);
         }
 
+        /// <summary>
+        /// The scene's Master Audio goes with the scene.
+        /// </summary>
+        internal static void Clear()
+        {
+            Playing.Clear();
+        }
+
         private static void Play(string sType)
         {
             if (!Playing.Contains(sType)) Playing.Add(sType);

@@ -1,4 +1,7 @@
 using System.Collections;
+using System.Globalization;
+using Example;
+using Xunit;
 using System.Managers;
 using System.Reflection;
 using UnityEngine;
@@ -10,6 +13,39 @@ namespace Tests
     /// </summary>
     public static class Scene
     {
+        /// <summary>
+        /// Loads the example's scene and runs its first frame.
+        /// </summary>
+        public static GameScene Load()
+        {
+            ClearStatics();
+            var scene = new GameScene();
+            Host.Frame();
+            return scene;
+        }
+
+        /// <summary>
+        /// Loads the scene and starts a new game from the menu.
+        /// </summary>
+        public static GameScene InGame()
+        {
+            var scene = Load();
+            Play("wait 2.5", "submit");
+            return scene;
+        }
+
+        /// <summary>
+        /// Types the commands as a player does, e.g. "right 1.5" or "submit".
+        /// </summary>
+        public static void Play(params string[] commands)
+        {
+            foreach (var command in commands)
+            {
+                var parts = command.Split(' ');
+                Assert.True(Program.Run(parts[0], parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : Host.FrameTime));
+            }
+        }
+
         public static void ClearStatics()
         {
             Host.Reset();
