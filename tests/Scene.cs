@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Globalization;
+using Assets.Scripts.System.Constants;
 using Example;
 using Xunit;
 using System.Managers;
@@ -56,6 +57,7 @@ namespace Tests
             InsideWallConfirmationPoints.TopIsPenetrating = false;
             InsideWallConfirmationPoints.BottomIsPenetrating = false;
             ExtraCollider.IsInsideSpecialZone = false;
+            typeof(SizesAndOffsets).GetField("mainCamera", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
     }
 }
