@@ -7,7 +7,6 @@ using System.Managers;
 using System.Managers.TaskManager;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Example
 {

@@ -18,23 +18,24 @@ namespace Example
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length == 0) continue;
-                var seconds = parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : Host.FrameTime;
+                if (line.Trim().Length == 0) continue;
                 Console.WriteLine("> " + line);
-                if (Run(parts[0], seconds)) Console.WriteLine(scene.Describe());
+                if (Run(line)) Console.WriteLine(scene.Describe());
                 else Console.WriteLine("unknown command (right, left, up, down, submit or wait, then seconds)");
             }
         }
 
         /// <summary>
-        /// Holds the command's key for the time given, then lets it go.
+        /// Holds the command's key for the time given, then lets it go; false for an unknown
+        /// command.
         /// </summary>
-        public static bool Run(string command, float seconds)
+        public static bool Run(string line)
         {
+            var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var seconds = parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : Host.FrameTime;
             string axis;
             float value = 1f;
-            switch (command)
+            switch (parts[0])
             {
                 case "right": axis = "Horizontal"; break;
                 case "left": axis = "Horizontal"; value = -1f; break;

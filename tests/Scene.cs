@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Globalization;
 using Assets.Scripts.System.Constants;
 using Example;
 using Xunit;
@@ -40,11 +39,7 @@ namespace Tests
         /// </summary>
         public static void Play(params string[] commands)
         {
-            foreach (var command in commands)
-            {
-                var parts = command.Split(' ');
-                Assert.True(Program.Run(parts[0], parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : Host.FrameTime));
-            }
+            foreach (var command in commands) Assert.True(Program.Run(command));
         }
 
         public static void ClearStatics()
