@@ -45,6 +45,7 @@ namespace Tests
             Assert.Equal(new[] {"one  two \nthree    \nfour five \n", "six\n"}, justified);
             Assert.Equal(justified, Paragraph.ToArrayOfPages(3, 10, textMesh));
             Assert.Throws<DivideByZeroException>(() => Paragraph.ToArrayOfPages(0, 10, textMesh));
+            Assert.Empty(ConvertInto.TextToArrayOfPages("", 3, 10, textMesh));
         }
 
         [Fact]
@@ -53,6 +54,7 @@ namespace Tests
             Assert.Equal("hi there", Strip.AllTags("<b>hi</b> <color=red>there</color>"));
             Assert.Equal("a<b>b</b>", Strip.AllTagsButBoldAndCloseAnyOpenBoldTags("<i>a</i><b>b"));
             Assert.Equal("<b>a</b>b", Strip.AllTagsButBoldAndCloseAnyOpenBoldTags("a</b>b"));
+            Assert.Equal("1 ", Strip.AllTagsButBoldAndCloseAnyOpenBoldTags("1 < 2"));
             Assert.Equal("a <b>c", Clean.SanitizeSpaces("a<b>  c"));
 
             Assert.Equal(3, "foo<color=#FF0000></color>".LengthIgnoringMarkup());

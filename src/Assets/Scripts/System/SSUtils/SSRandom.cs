@@ -62,7 +62,7 @@ namespace Assets.Scripts.System.SSUtils {
             float workYWeight = yWeight < 0 ? 1 : yWeight;
 
             float x = Mathf.Clamp(Random.Range(workXWeight*p1.x, workXWeight*p2.x), p1.x, p2.x);
-            float y = Mathf.Clamp(Random.Range(workXWeight*p1.y, workYWeight*p2.y), p1.y, p2.y);
+            float y = Mathf.Clamp(Random.Range(workYWeight*p1.y, workYWeight*p2.y), p1.y, p2.y);
             return new Vector3(x, y, p1.z);
         }
 

@@ -20,8 +20,8 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
         }
 
         public static int LinesInString(string text) {
-            // text must not be empty, because its last char is read without a length check.
-            if (text[text.Length - 1] != '\n') {
+            // An empty text has no lines.
+            if (text.Length > 0 && text[text.Length - 1] != '\n') {
                 //adds one to add the last line in the page that does not have the \n
                 return StringOccurrencesInString(text, "\n") + 1;
             }

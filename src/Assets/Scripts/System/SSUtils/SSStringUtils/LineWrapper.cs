@@ -142,6 +142,9 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
                         if (justifyText) {
                             procesingLine = JustifyLine(procesingLine, maxLineWidth, spaceSize, parsingBoldText, ts);
                         }
+                        if (usingRichText) {
+                            parsingBoldText = ParsingBoldText(currentWordBuffer, parsingBoldText);
+                        }
                         finalString += procesingLine + '\n';
                         procesingLine = currentWordBuffer;
                         currentWordBuffer = string.Empty;
@@ -155,11 +158,11 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
             // The last word has no closing space. It goes on the current line, or after one more
             // break if that line would overflow.
             if (LineBufferPlusWordBufferSize(parsingBoldText, ts, currentWordBuffer, procesingLine) > maxLineWidth) {
-                if (usingRichText) {
-                    parsingBoldText = ParsingBoldText(currentWordBuffer, parsingBoldText);
-                }
                 if (justifyText) {
                     procesingLine = JustifyLine(procesingLine, maxLineWidth, spaceSize, parsingBoldText, ts);
+                }
+                if (usingRichText) {
+                    parsingBoldText = ParsingBoldText(currentWordBuffer, parsingBoldText);
                 }
                 // The line after this break is never justified.
                 remainderHandler = procesingLine + "\n" + currentWordBuffer;

@@ -37,7 +37,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
                         rts += s[i];
                         i++;
                     }
-                    rts += s[i];
+                    if (i < s.Length) rts += s[i];
                     continue;
                 }
 
