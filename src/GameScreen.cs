@@ -75,8 +75,8 @@ public class GameScreen : MonoBehaviour
             }
 
         }
-        // Fires every frame Submit is non-zero, on every selectable item.
-        if (Mathf.Abs(Input.GetAxis("Submit")) > 0)
+        // Fires once per press of Submit, on every selectable item.
+        if (Input.GetButtonDown("Submit"))
         {
             // No select sound on the PreGame and Game screens.
             if (ScreenType != ScreensManager.ScreenType.PreGame && ScreenType != ScreensManager.ScreenType.Game)

@@ -236,6 +236,8 @@ public class Player : MonoBehaviour
         EventsManager.Listener<OnPlayerCollideWithWall>(AddOrRemove.Add, OnPlayerCollideWithWall);
 
         PlayerSprites.Passing.AnimationCompleted = OnPassingAnimationComplete;
+        PlayerSprites.passingTop.AnimationCompleted = OnPassingAnimationComplete;
+        PlayerSprites.passingBottom.AnimationCompleted = OnPassingAnimationComplete;
         PlayerSprites.dead.AnimationCompleted = OnDeadAnimationComplete;
     }
 
@@ -617,6 +619,7 @@ public class Player : MonoBehaviour
                     else passingSprite = PlayerSprites.Passing;
 
                     SetOnlyThisSpriteActive(passingSprite);
+                    passingAnimationPlaying = true;
                     passingSprite.Play();
                 })
                 .WaitUntil(x => !passingAnimationPlaying, 1f, "timeout waiting for the Passing animation to complete")

@@ -46,7 +46,7 @@ public class PlayerRandomTile : MonoBehaviour {
       ImmediateEnabledWhenThisIsEnabled,
     }.SelectMany(a => a);
     foreach (var go in allGos) {
-      previousStates.Add(go, go.activeInHierarchy);
+      previousStates.Add(go, go.activeSelf);
     }
   }
 
@@ -67,9 +67,10 @@ public class PlayerRandomTile : MonoBehaviour {
     foreach (var go in ImmediateEnabledWhenThisIsEnabled) {
       go.SetActive(true);
     }
-    // The delayed group is switched after delay seconds even if this object was disabled in the
-    // meantime, so it can override the restore done in OnDisable.
+    // The delayed group is switched after delay seconds, unless this object was disabled in the
+    // meantime and OnDisable has restored it.
     global::System.Managers.TaskManager.TaskManager.WaitFor(delay).Then(() => {
+      if (!isActiveAndEnabled) return;
       foreach (var go in DelayedDisableWhenThisIsEnabled) {
         go.SetActive(false);
       }

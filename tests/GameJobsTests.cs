@@ -62,6 +62,8 @@ namespace Tests
             Assert.Equal(ScreenType.About, scene.ScreensManager.CurrentScreenType());
             Scene.Play("wait 0.5", "submit");
             Assert.Equal(ScreenType.Menu, scene.ScreensManager.CurrentScreenType());
+            Scene.Play("wait 0.5", "submit 0.6");
+            Assert.Equal(ScreenType.About, scene.ScreensManager.CurrentScreenType());
         }
 
         [Fact]
@@ -108,10 +110,12 @@ namespace Tests
             Assert.Contains("fx_wall_penetrate", MasterAudio.SoundsPlaying);
             Assert.True(scene.NonTriggerWallCollider.enabled);
             var x = scene.Player.transform.position.x;
-            Scene.Play("right 0.5");
+            Scene.Play("right 0.3");
+            Assert.True(scene.NonTriggerWallCollider.enabled);
+            Scene.Play("right 0.3");
             Assert.False(scene.NonTriggerWallCollider.enabled);
             Assert.True(scene.Player.transform.position.x - x < 0.02f);
-            Scene.Play("right 3");
+            Scene.Play("right 2.5");
             Assert.True(scene.RandomTile.gameObject.activeSelf);
             Assert.Contains(scene.RandomTile.GetComponent<tk2dSprite>().spriteId, new[] {3, 7, 11, 12});
         }

@@ -147,6 +147,7 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
+        private static readonly HashSet<string> Pressed = new HashSet<string>();
 
         public static float GetAxis(string axisName)
         {
@@ -154,16 +155,31 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// True only in the frame that follows the key's press.
+        /// </summary>
+        public static bool GetButtonDown(string buttonName)
+        {
+            return Pressed.Contains(buttonName);
+        }
+
+        /// <summary>
         /// The host's part, not Unity's API: sets what GetAxis returns, as the keys held would.
         /// </summary>
         public static void SetAxis(string axisName, float value)
         {
+            if (value != 0f && GetAxis(axisName) == 0f) Pressed.Add(axisName);
             Axes[axisName] = value;
+        }
+
+        internal static void EndFrame()
+        {
+            Pressed.Clear();
         }
 
         internal static void Clear()
         {
             Axes.Clear();
+            Pressed.Clear();
         }
     }
 
