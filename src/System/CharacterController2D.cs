@@ -117,30 +117,26 @@ namespace System
             var contactPoint = e.Collision.contacts[0].point;
             switch(e.Side) {
               case Side.Top:
-                var currentVelocity = Rigidbody.velocity;
                 // Only speed heading into the spike is zeroed, so sliding along it is kept.
-                if (currentVelocity.y > 0)
+                if (Rigidbody.velocity.y > 0)
                   Rigidbody.velocity = new Vector3(Rigidbody.velocity.x, 0);
                 collisionCoolingDown.Top      = true;
                 collisionForceDirection = Vector3.down;
                 break;
               case Side.Right:
-                var currentVelocity2 = Rigidbody.velocity;
-                if (currentVelocity2.x > 0)
+                if (Rigidbody.velocity.x > 0)
                   Rigidbody.velocity = new Vector3(0, Rigidbody.velocity.y);
                 collisionCoolingDown.Right = true;
                 collisionForceDirection = Vector3.left;
                 break;
               case Side.Bottom:
-                var currentVelocity3 = Rigidbody.velocity;
-                if (currentVelocity3.y < 0)
+                if (Rigidbody.velocity.y < 0)
                   Rigidbody.velocity = new Vector3(Rigidbody.velocity.x, 0);
                 collisionCoolingDown.Bottom   = true;
                 collisionForceDirection = Vector3.up;
                 break;
               case Side.Left:
-                var currentVelocity4 = Rigidbody.velocity;
-                if (currentVelocity4.x < 0)
+                if (Rigidbody.velocity.x < 0)
                   Rigidbody.velocity = new Vector3(0, Rigidbody.velocity.y);
                 collisionCoolingDown.Left     = true;
                 collisionForceDirection = Vector3.right;
