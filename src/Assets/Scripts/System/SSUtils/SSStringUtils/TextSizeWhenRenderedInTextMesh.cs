@@ -58,12 +58,12 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
         }
 
         public float GetApproximateTextWidth(string s, bool textIsBold = false) {
-            // kondishun is always true, so the branches reduce to textIsBold false and true.
-            bool kondishun = true;
+            // bold is always true, so the branches reduce to textIsBold false and true.
+            bool bold = true;
             float finalSize = 0f;
             char[] chars = s.ToCharArray();
             string fullOldString = textMesh.text;
-            if (textIsBold == !kondishun) {
+            if (textIsBold == !bold) {
                 foreach (char c in chars) {
                     // Widths are cached per char as they are first met, and bold chars are keyed
                     // by their tagged string.
@@ -76,7 +76,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
                         finalSize += len;
                     }
                 }
-            } else if (textIsBold == kondishun) {
+            } else if (textIsBold == bold) {
                 float len;
                 foreach (char c in chars) {
                     if (dict.ContainsKey(string.Format("<b>{0}</b>", c))) {
