@@ -61,7 +61,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
 
         public string LineWrap(string stringToWrap, int maxLineWidth, float charWrapMaxLinePercentage, bool justifyText, TextMesh textMesh = null) {
             bool usingRichText = false;
-            bool worknigWithTm = textMesh != null; //apenas uma maneira mais verbosa de sab�-lo
+            bool workingWithTm = textMesh != null; //apenas uma maneira mais verbosa de sab�-lo
             bool hasOpenRichTextTag = false; //true when the textMesh is accounting for rich text tags in the string, currently with an 'open' rich text tag
             bool parsingBoldText = false;
 
@@ -69,7 +69,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
 
             string finalString = string.Empty;
             string currentWordBuffer = string.Empty;
-            string procesingLine = string.Empty;
+            string processingLine = string.Empty;
 
             int i = 0;
 
@@ -78,7 +78,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
             int totalCharsInString = stringToWrap.Length;
             // With a TextMesh, maxLineWidth is compared with the rendered width in the mesh's
             // world units. Without one, it is compared with the character count.
-            if (worknigWithTm) {
+            if (workingWithTm) {
                 usingRichText = textMesh.richText;
                 ts = new TextSizeWhenRenderedInTextMesh(textMesh);
                 spaceSize = ts.GetFullStringSize(" ");
@@ -126,27 +126,27 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
 
                 // A word is committed at each space and keeps that space at its end.
                 if (currentChar == ' ' && !hasOpenRichTextTag) {
-                    float lineAndWordLength = LineBufferPlusWordBufferSize(parsingBoldText, ts, currentWordBuffer, procesingLine);
+                    float lineAndWordLength = LineBufferPlusWordBufferSize(parsingBoldText, ts, currentWordBuffer, processingLine);
                     // If it fits, the word joins the current line and may open or close a bold
                     // span.
                     if (lineAndWordLength <= maxLineWidth) {
                         if (usingRichText) {
                             parsingBoldText = ParsingBoldText(currentWordBuffer, parsingBoldText);
                         }
-                        procesingLine += currentWordBuffer;
+                        processingLine += currentWordBuffer;
                         currentWordBuffer = string.Empty;
                     } else {
                         // If it is too wide, the line is flushed and the word starts the next
                         // line. A single word wider than the limit is never split and stands
                         // alone.
                         if (justifyText) {
-                            procesingLine = JustifyLine(procesingLine, maxLineWidth, spaceSize, parsingBoldText, ts);
+                            processingLine = JustifyLine(processingLine, maxLineWidth, spaceSize, parsingBoldText, ts);
                         }
                         if (usingRichText) {
                             parsingBoldText = ParsingBoldText(currentWordBuffer, parsingBoldText);
                         }
-                        finalString += procesingLine + '\n';
-                        procesingLine = currentWordBuffer;
+                        finalString += processingLine + '\n';
+                        processingLine = currentWordBuffer;
                         currentWordBuffer = string.Empty;
                     }
                 }
@@ -157,17 +157,17 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
 
             // The last word has no closing space. It goes on the current line, or after one more
             // break if that line would overflow.
-            if (LineBufferPlusWordBufferSize(parsingBoldText, ts, currentWordBuffer, procesingLine) > maxLineWidth) {
+            if (LineBufferPlusWordBufferSize(parsingBoldText, ts, currentWordBuffer, processingLine) > maxLineWidth) {
                 if (justifyText) {
-                    procesingLine = JustifyLine(procesingLine, maxLineWidth, spaceSize, parsingBoldText, ts);
+                    processingLine = JustifyLine(processingLine, maxLineWidth, spaceSize, parsingBoldText, ts);
                 }
                 if (usingRichText) {
                     parsingBoldText = ParsingBoldText(currentWordBuffer, parsingBoldText);
                 }
                 // The line after this break is never justified.
-                remainderHandler = procesingLine + "\n" + currentWordBuffer;
+                remainderHandler = processingLine + "\n" + currentWordBuffer;
             } else {
-                remainderHandler = procesingLine + currentWordBuffer;
+                remainderHandler = processingLine + currentWordBuffer;
             }
             finalString += remainderHandler;
             return finalString;
