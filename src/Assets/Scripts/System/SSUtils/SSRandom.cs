@@ -33,9 +33,9 @@ namespace Assets.Scripts.System.SSUtils {
             float minDist) {
             Vector3 vec3 = Vector3(p1, p2);
             // Squared lengths avoid a square root, so a minDist of 2 is compared against 4.
-            for (int maxAttempts = 0;
-                maxAttempts < 10 && (vec3 - p3).sqrMagnitude < minDist*minDist;
-                maxAttempts++, vec3 = Vector3(p1, p2)) {
+            for (int attempts = 0;
+                attempts < 10 && (vec3 - p3).sqrMagnitude < minDist*minDist;
+                attempts++, vec3 = Vector3(p1, p2)) {
             }
             return vec3;
         }
