@@ -38,7 +38,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils {
                     "par�metro amountOflinesPerPage deve ser maior que zero (from AmountOfPagesToDisplayAllLines @ SSUtils)");
 
             // Rounds up: 10 lines at 4 per page need 3 pages.
-            double result = ((float)totalLinesInText) / ((float)linesPerPage);
+            double result = (float)totalLinesInText / linesPerPage;
             return (int)Math.Ceiling(result);
         }
     }
