@@ -30,7 +30,7 @@ public class ScreensManager : MonoBehaviour {
 
     public void ActivateScreen(ScreenType screenType, bool noDelay = false) {
         // During the cooldown, only noDelay calls get through.
-        if (!noDelay && (coolingDown))
+        if (!noDelay && coolingDown)
             return;
         
         foreach (var screen in allScreens) {
@@ -38,14 +38,12 @@ public class ScreensManager : MonoBehaviour {
             // The cooldown starts only when the target screen was inactive, so reselecting the
             // active screen does not start one.
             if (!coolingDown && !screen.gameObject.activeInHierarchy) {
-                {
-                    if (isThisScreenToBeActivated) {
-                        coolingDown = true;
-                        // With noDelay the flag is still set, then cleared by a zero wait.
-                        System.Managers.TaskManager.TaskManager.WaitFor(noDelay ? 0f : coolDownTime).Then(() => {
-                            coolingDown = false;
-                        });
-                    }
+                if (isThisScreenToBeActivated) {
+                    coolingDown = true;
+                    // With noDelay the flag is still set, then cleared by a zero wait.
+                    System.Managers.TaskManager.TaskManager.WaitFor(noDelay ? 0f : coolDownTime).Then(() => {
+                        coolingDown = false;
+                    });
                 }
             }
             // Every screen is told whether it is the target, so the others switch off.
@@ -59,13 +57,13 @@ public class ScreensManager : MonoBehaviour {
 
     public int TotalActiveScreens() {
         return allScreens
-            .Where((gameScreen => gameScreen.isActiveAndEnabled))
+            .Where(gameScreen => gameScreen.isActiveAndEnabled)
             .Count();
     }
 
     public ScreenType CurrentScreenType() {
         // Returns the first active screen in find order, or None when none is active.
-        foreach (var screen in allScreens.Where((gameScreen => gameScreen.isActiveAndEnabled))) {
+        foreach (var screen in allScreens.Where(gameScreen => gameScreen.isActiveAndEnabled)) {
             return screen.ScreenType;
         }
         return ScreenType.None;
