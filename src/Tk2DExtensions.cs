@@ -9,10 +9,10 @@ public static class Tk2DExtensions {
         sprite.color = c;
     }
 
-    public static void SetAlpha(this tk2dTextMesh sprite, float value)
+    public static void SetAlpha(this tk2dTextMesh textMesh, float value)
     {
-        Color c = sprite.color;
+        Color c = textMesh.color;
         c.a = value;
-        sprite.color = c;
+        textMesh.color = c;
     }
 }
