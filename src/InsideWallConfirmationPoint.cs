@@ -1,15 +1,10 @@
+using System.Constants;
 using Assets.Scripts.System.Constants;
 using UnityEngine;
 
 public class InsideWallConfirmationPoint : MonoBehaviour
 {
     #region Fields
-
-    /// <summary>
-    /// The layers are compared by these hard-coded numbers.
-    /// </summary>
-    private const int InnerWallLayer = 15;
-    private const int OuterWallLayer = 16;
 
     [SerializeField]
     private LayerMask innerWallLayerMask;
@@ -27,7 +22,7 @@ public class InsideWallConfirmationPoint : MonoBehaviour
     /// </summary>
     private void OnTriggerExit(Collider e)
     {
-        if (isInside && e.gameObject.layer == InnerWallLayer)
+        if (isInside && e.gameObject.layer == Misc.InnerWallLayer)
         {
             if (GlobalDebugSwitches.DebugInfoEnabled)
             {
@@ -37,7 +32,7 @@ public class InsideWallConfirmationPoint : MonoBehaviour
             isInside = false;
         }
 
-        if (isPenetrating && e.gameObject.layer == OuterWallLayer)
+        if (isPenetrating && e.gameObject.layer == Misc.WallsLayer)
         {
             if (GlobalDebugSwitches.DebugInfoEnabled)
             {
@@ -54,7 +49,7 @@ public class InsideWallConfirmationPoint : MonoBehaviour
     /// </summary>
     private void OnTriggerStay(Collider e)
     {
-        if (!isInside && e.gameObject.layer == InnerWallLayer)
+        if (!isInside && e.gameObject.layer == Misc.InnerWallLayer)
         {
             if (GlobalDebugSwitches.DebugInfoEnabled)
             {
@@ -64,7 +59,7 @@ public class InsideWallConfirmationPoint : MonoBehaviour
             isInside = true;
         }
 
-        if (!isPenetrating && e.gameObject.layer == OuterWallLayer)
+        if (!isPenetrating && e.gameObject.layer == Misc.WallsLayer)
         {
             if (GlobalDebugSwitches.DebugInfoEnabled)
             {
